@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class HandLegAnim : MonoBehaviour {
+	Vector2 InitialScale;
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}
