@@ -50,7 +50,7 @@ public class DestroyOrDeactivateAtFixedTime : MonoBehaviour {
 
 			case Function.Deactivate:
 				yield return new WaitForSeconds(WaitingTime);
-				Target.GetComponent (ComponentToDeactive);
+				((Behaviour)Target.GetComponent (ComponentToDeactive)).enabled = false;
 				break;
 		}
 	}
