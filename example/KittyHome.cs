@@ -43,10 +43,6 @@ public static partial class Player {
 		return Host.Prefab (bubble);
 	}
 
-	static void KittyWash () {
-		MainCamera ();
-	}
-
 	static void KittySpa () {
 		MainCamera ();
 	}

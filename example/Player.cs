@@ -18,6 +18,7 @@ public static partial class Player {
 		Host.Level (2, "Kitty Spa", KittySpa);
 		Application.LoadLevel (0);
 		Host.Step ();
+		Host.Step ();
 	}
 
 	public static void Do (string line) {
@@ -32,20 +33,24 @@ public static partial class Player {
 			Host.Step ();
 			Host.Release ();
 		} else if ((word.Length == 4 || word.Length == 5) && word[0] == "drag") {
-			if (!Press (target)) return;
-			Vector3 from = Input.mousePosition, to = Camera.main.WorldToScreenPoint (new Vector3 (float.Parse (word[2]), float.Parse (word[3]), 0));
-			int frames = System.Math.Max (1, Frames (word.Length == 5 ? float.Parse (word[4]) : 0.5f));
-			for (int i = 1; i <= frames; i++) {
-				Host.Drag (Vector3.Lerp (from, to, (float)i / frames));
-				Host.Step ();
-			}
-			Host.Release ();
+			if (Hold (target, float.Parse (word[2]), float.Parse (word[3]), word.Length == 5 ? float.Parse (word[4]) : 0.5f)) Host.Release ();
 		} else if (word.Length > 0) {
 			System.Console.WriteLine ("commands: tap NAME | drag NAME X Y [SECONDS] | wait SECONDS | show NAME");
 		}
 	}
 
 	public static GameObject Find (string name) { return Host.objects.OrderBy (g => !g.Active).FirstOrDefault (g => g.name == name); }
+
+	public static bool Hold (GameObject target, float x, float y, float seconds) {
+		if (!Press (target)) return false;
+		Vector3 from = Input.mousePosition, to = Camera.main.WorldToScreenPoint (new Vector3 (x, y, 0));
+		int frames = System.Math.Max (1, Frames (seconds));
+		for (int i = 1; i <= frames; i++) {
+			Host.Drag (Vector3.Lerp (from, to, (float)i / frames));
+			Host.Step ();
+		}
+		return true;
+	}
 
 	static int Frames (float seconds) { return (int)System.Math.Round (seconds / Time.deltaTime); }
 
@@ -55,7 +60,7 @@ public static partial class Player {
 
 	static bool Press (GameObject target) {
 		if (target && Host.Press (target)) return true;
-		System.Console.WriteLine ("can't tap " + (target ? target.name + ": inactive or no collider on" : "that: no such object"));
+		System.Console.WriteLine ("can't tap " + (target ? target.name + ": inactive or its collider is off" : "that: no such object"));
 		return false;
 	}
 

@@ -86,7 +86,6 @@ public class HomeTests : World {
 
 	[Fact]
 	public void TheKittyNeverMeowsWhenMutedWhenCanPlayMeowIsOffOrOnKittyWash () {
-		Host.Step ();
 		SoundManager.instance.CanPlayMeow = false;
 		Wait (4);
 		SoundManager.instance.CanPlayMeow = true;
