@@ -42,8 +42,4 @@ public static partial class Player {
 		bubble.AddComponent<BubbleTap> ().Star = star;
 		return Host.Prefab (bubble);
 	}
-
-	static void KittySpa () {
-		MainCamera ();
-	}
 }
