@@ -69,9 +69,10 @@ public static partial class Player {
 		string s = g.name + ": " + (g.Active ? "active" : "inactive");
 		Collider2D c = g.GetComponent<Collider2D> ();
 		if (c) s += ", collider " + (c.enabled ? "on" : "off");
-		s += ", position " + g.transform.position + ", scale " + g.transform.localScale;
+		Vector3 p = g.transform.position, k = g.transform.localScale;
+		s += ", position " + Numbers (p.x, p.y, p.z) + ", scale " + Numbers (k.x, k.y, k.z);
 		SpriteRenderer r = g.GetComponent<SpriteRenderer> ();
-		if (r) s += ", sprite " + (r.sprite ? r.sprite.name : "none") + ", color " + r.color;
+		if (r) s += ", sprite " + (r.sprite ? r.sprite.name : "none") + ", color RGBA" + Numbers (r.color.r, r.color.g, r.color.b, r.color.a);
 		TextMesh t = g.GetComponent<TextMesh> ();
 		if (t) s += ", text \"" + t.text + "\"";
 		Animator a = g.GetComponent<Animator> ();
@@ -79,6 +80,8 @@ public static partial class Player {
 		foreach (AudioSource sound in g.comps.OfType<AudioSource> ().Where (p => p.isPlaying)) s += ", playing " + sound.clip.name;
 		return s;
 	}
+
+	static string Numbers (params float[] values) { return "(" + string.Join (", ", values.Select (v => v.ToString ("0.##"))) + ")"; }
 
 	static GameObject Make (string name, GameObject parent = null, float x = 0, float y = 0, string sprite = null, bool box = false, string tag = "Untagged") {
 		var g = new GameObject (name) { tag = tag };

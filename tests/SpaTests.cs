@@ -133,6 +133,8 @@ public class SpaTests : World {
 		Face ();
 		Assert.True (Lit ("FacePowderBrush") && Colour ("FacePowderMirror").a == 1);
 		Assert.False (Find ("LeftHandCollider").GetComponent<BoxCollider2D> ().enabled);
+		Wait (0.5f);
+		Assert.Equal ("Brush my Face", Words (Host.objects.Last (g => g.name == "Talk(Clone)")));
 		Assert.True (Player.Hold (Find ("FacePowderBrush"), 0, 1, 1));
 		Assert.True (Find ("PowderEffect").activeSelf && Colour ("FaceGlowLeft").a > 0);
 		Assert.False (Find ("Perfume").GetComponent<BoxCollider2D> ().enabled);

@@ -36,8 +36,6 @@ namespace UnityEngine {
 		}
 
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp (t, 0, 1); }
-
-		public override string ToString () { return "(" + x.ToString ("0.##") + ", " + y.ToString ("0.##") + ", " + z.ToString ("0.##") + ")"; }
 	}
 
 	public struct Quaternion {
@@ -50,8 +48,6 @@ namespace UnityEngine {
 		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
 		public static Color operator + (Color x, Color y) { return new Color (x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
-
-		public override string ToString () { return "RGBA(" + r.ToString ("0.##") + ", " + g.ToString ("0.##") + ", " + b.ToString ("0.##") + ", " + a.ToString ("0.##") + ")"; }
 	}
 
 	public struct Rect {
