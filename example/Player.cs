@@ -54,7 +54,7 @@ public static partial class Player {
 
 	static int Frames (float seconds) { return (int)System.Math.Round (seconds / Time.deltaTime); }
 
-	static void Wait (float seconds) {
+	public static void Wait (float seconds) {
 		for (int i = 0; i < Frames (seconds); i++) Host.Step ();
 	}
 

@@ -83,7 +83,7 @@ public class SpaTests : World {
 		Assert.True (Lit ("NailCutter") && Find ("NailCutter").GetComponent<ToolButton> ().Draggable);
 		Player.Do ("tap LeftHandCollider");
 		Player.Do ("tap RightHandCollider");
-		Assert.Single (Printed.ToString ().Split ('\n').Where (l => l == "sound: ButtonSource"));
+		Assert.Equal (1, Lines ("sound: ButtonSource"));
 	}
 
 	[Fact]
@@ -91,7 +91,7 @@ public class SpaTests : World {
 		Cut ("LeftHandCollider", "-0.9 -0.5");
 		Transform paw = Find ("LeftHandCollider").transform.GetChild (0);
 		Assert.All (new[] { 0, 1, 2 }, i => Assert.Equal (0.75f, paw.GetChild (i).localScale.x, 3));
-		Assert.Equal (3, Printed.ToString ().Split ('\n').Count (l => l == "sound: NailCutterSound"));
+		Assert.Equal (3, Lines ("sound: NailCutterSound"));
 		Assert.True (Vector3.Distance (Find ("NailCutter").transform.position, new Vector3 (1.8f, -3.3f, 0)) < 0.1f);
 		Assert.True (Lit ("NailPolishIcon"));
 		Assert.Equal ("Color My Nails", Words (Find ("Talk(Clone)")));
@@ -150,7 +150,7 @@ public class SpaTests : World {
 		Assert.True (Player.Hold (Find ("Perfume"), 1.8f, 2.5f, 2.2f));
 		GameObject[] sprays = Host.objects.Where (g => g.name == "PerfumeSpray(Clone)").ToArray ();
 		Assert.Equal (2, sprays.Length);
-		Assert.Equal (2, Printed.ToString ().Split ('\n').Count (l => l == "sound: PerfumeSound"));
+		Assert.Equal (2, Lines ("sound: PerfumeSound"));
 		Assert.False (Find ("CurtainTassel").activeSelf);
 		Host.Release ();
 		Assert.True (Find ("CurtainTassel").activeSelf && Find ("CurtainTop").activeSelf);

@@ -13,7 +13,7 @@ public class World {
 		System.Console.SetOut (Printed);
 	}
 
-	protected void Wait (float seconds) {
-		for (int i = 0; i < System.Math.Round (seconds * 60); i++) Host.Step ();
-	}
+	protected void Wait (float seconds) { Player.Wait (seconds); }
+
+	protected int Lines (string line) { return System.Array.FindAll (Printed.ToString ().Split ('\n'), l => l == line).Length; }
 }
