@@ -7,11 +7,10 @@ public static partial class Player {
 		GameObject bath = Make ("BathManager");
 		var bathManager = bath.AddComponent<BathManager> ();
 		var game = Make ("GameManager").AddComponent<GameManager> ();
-		var mask = Make ("MaskCamera").AddComponent<MaskCamera> ();
+		Make ("MaskCamera").AddComponent<MaskCamera> ();
 		foreach (var field in typeof (GameManager).GetFields ()) {
 			if (!field.Name.StartsWith ("Kitty") && !field.Name.StartsWith ("MaskKitty")) continue;
 			GameObject layer = Make (field.Name, y: 0.5f, sprite: field.Name);
-			if (field.Name.StartsWith ("Mask")) layer.renderer.material.mainTexture = mask.Mask;
 			layer.SetActive (field.Name != "KittyClean" && field.Name != "MaskKittyWater" && field.Name != "MaskKittyBubble");
 			field.SetValue (game, layer);
 		}

@@ -20,6 +20,13 @@ public class ScriptTests : World {
 		mask.firstFrame = true;
 		Host.Step ();
 		Assert.Equal (1, mask.Mask.GetPixel (340, 400).a);
+
+		mask.OffsetX = 0;
+		mask.CurrentCleaningTools = tool;
+		tool.transform.position = new Vector3 (-2.3f, 0, 0);
+		Host.Step ();
+		Assert.Equal (0, mask.Mask.GetPixel (0, 400).a);
+		Assert.Equal (1, mask.Mask.GetPixel (470, 400).a);
 	}
 
 	[Fact]

@@ -84,7 +84,7 @@ namespace UnityEngine {
 		public int height { get; private set; }
 
 		public void SetPixel (int x, int y, Color color) {
-			if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color;
+			pixels[(y % height + height) % height * width + (x % width + width) % width] = color;
 		}
 
 		public Color GetPixel (int x, int y) { return pixels[y * width + x]; }

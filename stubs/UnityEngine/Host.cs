@@ -52,9 +52,9 @@ namespace UnityEngine {
 				if (i.at <= now && i.owner && invokes.Contains (i)) { i.at += i.rate; Send (i.owner, i.method, null); }
 			Resume (false);
 			Resume (true);
-			if (pendingLevel != null) Load ();
 			foreach (var d in doomed.ToArray ())
 				if (d.at <= now) { doomed.Remove (d); Kill (d.g); }
+			if (pendingLevel != null) Load ();
 			objects.RemoveAll (g => g.dead);
 			scripts.RemoveAll (s => !s);
 			routines.RemoveAll (r => !r.owner);

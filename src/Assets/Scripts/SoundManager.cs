@@ -30,7 +30,8 @@ public class SoundManager : MonoBehaviour {
 	
 	void Start () {
 		DontDestroyOnLoad(this.gameObject);
-		instance=this;
+		if(instance==null)
+			instance=this;
 		InvokeRepeating ("MeowSound",3.5f,10.5f);
 		if (PlaySound)
 		{
