@@ -804,8 +804,8 @@ public class KittyHandNFootManager : MonoBehaviour {
 	}
 	
 	private void GameEndAnimation() {
-		GameObject GameEndObj = Instantiate(GameEndAnim, 
-		                                    new Vector3(Random.Range(-1, 1), Random.Range(-1, 1), 4.5f), 
-		                                    Quaternion.identity) as GameObject;
+		Instantiate(GameEndAnim, 
+		            new Vector3(Random.Range(-1, 1), Random.Range(-1, 1), 4.5f), 
+		            Quaternion.identity);
 	}
 }

@@ -178,7 +178,7 @@ public class BathManager : MonoBehaviour {
 	IEnumerator InitiateStar () {
 		StarInitiateFlag = false;
 		yield return new WaitForSeconds (0.5f);
-		GameObject StarObj = Instantiate (Star, new Vector3 (Star.transform.position.x + Random.Range (-0.8f, 0.8f), Star.transform.position.y + Random.Range (-0.8f, 0.8f), 4), Quaternion.identity) as GameObject;
+		Instantiate (Star, new Vector3 (Star.transform.position.x + Random.Range (-0.8f, 0.8f), Star.transform.position.y + Random.Range (-0.8f, 0.8f), 4), Quaternion.identity);
 		StarInitiateFlag = true;
 	}
 	IEnumerator LoadNextLevel () {

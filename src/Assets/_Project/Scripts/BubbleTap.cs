@@ -6,7 +6,7 @@ public class BubbleTap : MonoBehaviour {
 	void OnMouseDown () {
 		SoundManager.instance.PlayBubbleBlastSound ();
 		GetComponent<SpriteRenderer>().sprite = null;
-		GameObject StarObj = Instantiate (Star, transform.position, Quaternion.identity) as GameObject;
+		Instantiate (Star, transform.position, Quaternion.identity);
 		StartCoroutine(WaitForDestroy());
 	}
 	IEnumerator WaitForDestroy () {
